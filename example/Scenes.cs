@@ -56,7 +56,7 @@ static class Scenes
         foreach (string sound in new[] { "sMusic", "sDialog", "sJump", "sSaw", "sDrop" })
             Host.Add<AudioSource>(Make(sound)).clip = Host.Clip(sound == "sMusic" ? 60 : 1);
         foreach (string text in new[] { "TextWood", "TextPillow", "TextBird", "TextCoin" })
-            Label(Make(text), text, "0");
+            Host.Add<Text>(Make(text)).text = "0";
 
         GameObject achieve = Make("PanelAchieve");
         Host.Animator(achieve, "Idle", 1, ("achieve", "Animating", 3));
@@ -99,8 +99,7 @@ static class Scenes
         return g;
     }
 
-    static void Label(GameObject parent, string name, string text) =>
-        Host.Add<Text>(parent.name == name ? parent : Make(name, parent: parent)).text = text;
+    static void Label(GameObject parent, string name, string text) => Host.Add<Text>(Make(name, parent: parent)).text = text;
 
     static GameObject Pillow(string name, float x, float y, float z)
     {
