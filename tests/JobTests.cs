@@ -226,7 +226,7 @@ public class JobTests : Played
         Screen.SetResolution(2732, 1536, false);
         Assert.Contains("button \"New Game\" (27, 15, 273, 77)", Play("wait 0.05|click 40 30|wait 0.05"));
         Assert.True(game.dialog.activeSelf);
-        Assert.Contains("field \"abc\"", Play("type x|click 1700 30|type abc"));
+        Assert.Contains("field \"abc\"", Play("type x|click 1700 30|type ab|type c"));
     }
 
     [Fact]
