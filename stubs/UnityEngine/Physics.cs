@@ -25,6 +25,7 @@ namespace UnityEngine
             return true;
         }
 
+        // A ray that runs along a face does not meet the box, as boxes that only touch do not overlap.
         internal bool Hit(Vector3 origin, Vector3 direction, float maxDistance)
         {
             float near = 0, far = maxDistance;
@@ -32,7 +33,7 @@ namespace UnityEngine
             {
                 if (direction[i] == 0)
                 {
-                    if (Math.Abs(origin[i] - center[i]) > extents[i]) return false;
+                    if (Math.Abs(origin[i] - center[i]) >= extents[i]) return false;
                     continue;
                 }
                 float a = (center[i] - extents[i] - origin[i]) / direction[i], b = (center[i] + extents[i] - origin[i]) / direction[i];
