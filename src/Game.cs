@@ -138,8 +138,9 @@ public class Game : MonoBehaviour {
     void ShowAchievement(string name)
     {
         Achievement found = achievements.Find(x => x.name == name);
-        // The done flag makes each achievement show at most once; unknown names are ignored.
-        if(found!= null && !found.done)
+        // The done flag makes each achievement show at most once; unknown names are ignored. While
+        // the panel still shows one, another waits for a later tick instead of replacing it.
+        if(found!= null && !found.done && GameObject.Find("PanelAchieve").GetComponent<CanvasGroup>().alpha == 0)
         {
             found.done = true;
             GameObject panel = GameObject.Find("PanelAchieve");
