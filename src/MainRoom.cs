@@ -106,8 +106,8 @@ public class MainRoom : MonoBehaviour {
 			scorp.GetComponent<Animator> ().SetTrigger ("move");
 		}
 		if (Input.GetKeyDown (KeyCode.S)) {
-			GameObject tree = GameObject.Find ("scorpanim");
-			tree.GetComponent<Animator> ().SetTrigger ("shake");
+			GameObject scorp = GameObject.Find ("scorpanim");
+			scorp.GetComponent<Animator> ().SetTrigger ("shake");
 
 		}
 		if (Input.GetKeyDown (KeyCode.K))
@@ -231,9 +231,9 @@ public class MainRoom : MonoBehaviour {
 		}
 		{	
 			
-			Vector3 directobal = new Vector3 (x, 0, z);
-			directobal.Normalize ();
-			player.GetComponent<CharacterController> ().Move (directobal * speed * Time.deltaTime + new Vector3(0,jumpY,0)*Time.deltaTime);
+			Vector3 direction = new Vector3 (x, 0, z);
+			direction.Normalize ();
+			player.GetComponent<CharacterController> ().Move (direction * speed * Time.deltaTime + new Vector3(0,jumpY,0)*Time.deltaTime);
 
 
 			{
