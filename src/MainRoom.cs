@@ -157,14 +157,11 @@ public class MainRoom : MonoBehaviour {
 		float speed = 10;
 		float x = 0;
 		float z = 0;
-		Text label = GameObject.Find ("TextWood").GetComponent<Text> ();
-		label.text = "" + game.wood;
+		GameObject.Find ("TextWood").GetComponent<Text> ().text = "" + game.wood;
 
-		Text label1 = GameObject.Find ("TextPillow").GetComponent<Text> ();
-		label1.text = "" + game.pillow;
+		GameObject.Find ("TextPillow").GetComponent<Text> ().text = "" + game.pillow;
 
-		Text label3 = GameObject.Find ("TextBird").GetComponent<Text> ();
-		label3.text = "" + game.bird;
+		GameObject.Find ("TextBird").GetComponent<Text> ().text = "" + game.bird;
 
 		foreach (var touch in Input.touches) {
 			if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) {	
