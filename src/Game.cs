@@ -162,7 +162,7 @@ public class Game : MonoBehaviour {
         }
         // The tractor doubles only the bird income, and wood and pillows give 1 coin per 100,
         // truncated; 10 birds with the tractor, 250 wood and 99 pillows give 20 + 2 + 0 = 22.
-        coins += (bird * multiplier) + (int)((float)wood * .01f) + (int)((float)pillow * .01f);
+        coins += (bird * multiplier) + (int)(wood * .01f) + (int)(pillow * .01f);
 
         GameObject.Find("TextCoin").GetComponent<Text>().text = string.Empty + coins;
         // The availability flags latch, so each upgrade panel is revealed once and stays offered
