@@ -29,7 +29,7 @@ public class Utils {
 		if (visible == null) {
 			game.dialog.SetActive (!game.dialog.activeSelf);
 		} else {
-			game.dialog.SetActive((bool)visible && true);
+			game.dialog.SetActive((bool)visible);
 		}
 		if (dialogtext!=null){
 			DialogScript dg = game.dialog.GetComponent<DialogScript>();
